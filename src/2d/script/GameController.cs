@@ -477,7 +477,10 @@ public class GameController : MonoBehaviour
                 LootTheItem(aLootItem);
             if (lootsInRange.Contains(aLoot))
                 lootsInRange.Remove(aLoot);
-            Destroy(aLoot.gameObject);
+            if (aLootItem != null && aLootItem.parentSI != null)
+                aLootItem.parentSI.SetActive(false);
+            else
+                Destroy(aLoot.gameObject);
             if (lootsInRange.Count <= 0)
                 LootButton.SetActive(false);
         }
@@ -914,9 +917,9 @@ public class GameController : MonoBehaviour
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
         foreach (GameObject player in players)
         {
-            if (player.GetComponent<Player>().health > 0)
+            if (player.GetComponent<PlayerController>().playerData.healthCurrent > 0)
             {
-                player.GetComponent<Player>().SetActive(on);
+                player.GetComponent<PlayerController>().SetActive(on);
             }
         }
 

@@ -120,7 +120,7 @@ public class Weapon : MonoBehaviour
 	
 	IEnumerator FireAction()
 	{
-		if(bulletsInMag > 0 && weaponType == WeaponType.Gun)
+		if(bulletsInMag > 0 && (weaponType == WeaponType.Gun || weaponType == WeaponType.Grenade))
 		{
 			canFire = false;
 

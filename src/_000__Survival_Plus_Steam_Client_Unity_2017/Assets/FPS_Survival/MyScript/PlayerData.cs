@@ -12,6 +12,10 @@ public enum HistoryState
     ProblemsSolution,
     OperationCompleteOrFinalDeath,
     GameOver,
+    Sign,
+    Newspaper,
+    Radio,
+    AntiRad,
 }
 
 public class PlayerData : MonoBehaviour
@@ -101,7 +105,7 @@ public class PlayerData : MonoBehaviour
     {
         UpdateHealth();
 
-        if (gameState == GameState.Game)
+        if (gameState == GameState.Play)
         {
             energyCurrent += energyRegenModifier;
             fulnessCurrent += fulnessRegenModifier;

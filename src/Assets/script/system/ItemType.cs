@@ -1,0 +1,21 @@
+public enum ItemType
+{
+	Fists,
+	Club,
+	Pistol,
+	Rifle,
+	HealthPack,
+	Wood,
+	Stone,
+	Matches,
+	RawMeat,
+	FriedMeat,
+	Fish,
+	Sunglasses,
+	TownSign,
+	Newspaper,
+	Radio,
+	AntiRadSuit,
+	Portal,
+	Cave
+}

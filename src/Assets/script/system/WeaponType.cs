@@ -1,0 +1,9 @@
+public enum WeaponType
+{
+	Gun,
+	Melee,
+	Bow,
+	FishingRod,
+	Grenade,
+	Axe
+}

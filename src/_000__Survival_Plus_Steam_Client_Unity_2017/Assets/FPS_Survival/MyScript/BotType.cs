@@ -1,0 +1,6 @@
+public enum BotType
+{
+    Boar,
+    Wolf,
+    Fish
+}
