@@ -129,6 +129,11 @@ public static class Program
 		{
 			return b;
 		}
+		string[] xyz = s.Split(',');
+		if (type == typeof(Vector3) && xyz.Length == 3)
+		{
+			return new Vector3(Number(xyz[0]), Number(xyz[1]), Number(xyz[2]));
+		}
 		return type == typeof(string) ? s : null;
 	}
 

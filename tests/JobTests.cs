@@ -49,12 +49,12 @@ public class JobTests : GameTest
 	[Fact]
 	public void LootIsTakenIntoTheInventory()
 	{
-		Run("move FPSController -5 1 -10", "wait 0.1");
+		Run("call FPSController ChangeWeaponTo 8", "move FPSController -5 1 -10", "wait 0.1");
 		Assert.True(Active("LootButton"));
 		Run("call GameController LootTheItem", "wait 0.1");
 		Assert.False(Active("LootButton"));
 		Assert.Equal("1", TextOf("PistolIcon/Count"));
-		Assert.Equal(8, Weapons.wPistol.bulletsMag);
+		Assert.Equal("12 / 8", TextOf("AmmoText"));
 		Assert.Equal(0, Spawned("Pistol"));
 		Take("TownSign");
 		Assert.True(Active("TownSignPhrase"));
@@ -226,7 +226,7 @@ public class JobTests : GameTest
 		Run("call FPSController SwitchMeleeTrigger true", "call FPSController ChangeWeaponToZERO");
 		Assert.True(box.enabled);
 		Assert.DoesNotContain(Weapons.weapons, w => w.isActive);
-		Weapons.ArtTo(new Vector3(5, 3, 5));
+		Run("call FPSController ArtTo 5,3,5");
 		Assert.Equal(0f, Weapons.arm.rotation.eulerAngles.z, 3);
 		Assert.Equal(45f, Weapons.arm.rotation.eulerAngles.y, 3);
 	}
@@ -252,8 +252,13 @@ public class JobTests : GameTest
 		Run("wait 1");
 		Assert.Equal(12, Weapons.wPistol.bulletsInMag);
 		Assert.Equal(2, Weapons.wPistol.bulletsMag);
+		Weapons.wPistol.bulletsInMag = 3;
 		Run("call PistolW WeaponRechargeNow");
 		Assert.Equal(1, Weapons.wPistol.bulletsMag);
+		Assert.Equal(12, Weapons.wPistol.bulletsInMag);
+		Weapons.wPistol.bulletsInMag = 3;
+		Run("call PistolW WeaponFix");
+		Assert.Equal(12, Weapons.wPistol.bulletsInMag);
 	}
 
 	[Fact]
@@ -341,10 +346,14 @@ public class JobTests : GameTest
 	{
 		Run("move FPSController 40 1 -28", "wait 0.5");
 		Assert.Equal(70f, Data.healthCurrent);
-		Vector3 heli = Find("Helicopter").transform.position;
+		Quaternion rotor = Find("Rotor").transform.rotation, turret = Find("TurretBase").transform.rotation;
+		Vector3 heli = Find("Helicopter").transform.position, pickup = Find("Pickup").transform.position;
 		Run($"move FPSController {heli.x:0} 1 {heli.z:0}", "wait 0.5");
 		Assert.Equal(40f, Data.healthCurrent);
 		Assert.NotEqual(heli, Find("Helicopter").transform.position);
+		Assert.NotEqual(pickup, Find("Pickup").transform.position);
+		Assert.NotEqual(rotor, Find("Rotor").transform.rotation);
+		Assert.NotEqual(turret, Find("TurretBase").transform.rotation);
 	}
 
 	[Fact]

@@ -129,11 +129,8 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public string lastTrigger;
-
 		public void SetTrigger(string name)
 		{
-			lastTrigger = name;
 		}
 
 		public void SetFloat(string name, float value)
@@ -148,11 +145,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying;
 
 		public void Play()
 		{
-			isPlaying = true;
 		}
 	}
 

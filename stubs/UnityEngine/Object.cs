@@ -149,10 +149,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;

@@ -64,9 +64,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public bool isKinematic;
-		public float mass = 1f;
 		internal bool stepped;
 		internal Vector3 last;
 
@@ -74,13 +72,13 @@ namespace UnityEngine
 		{
 			if (!isKinematic)
 			{
-				velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime);
+				velocity += force * (mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime);
 			}
 		}
 
+		// Spin is not simulated.
 		public void AddTorque(Vector3 torque)
 		{
-			angularVelocity += torque * Time.fixedDeltaTime / mass;
 		}
 
 		// A kinematic body's velocity is how far it was moved since the last step.

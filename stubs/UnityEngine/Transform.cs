@@ -52,11 +52,6 @@ namespace UnityEngine
 			rotation = rot;
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
 		public Transform GetChild(int index)
 		{
 			return children[index];
