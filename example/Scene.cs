@@ -171,7 +171,7 @@ public static class Scene
 		grenade.bulletsInMag = 3;
 		grenade.bulletPrefab = shell;
 		grenade.weaponGranade_force = 1000;
-		wc.wSvd = Gun(player, "SVDW", WeaponType.Gun, 100, 50, 10, 2);
+		wc.wSvd = Gun(player, "SVDW", WeaponType.Gun, 100, 50, 20, 2);
 		wc.wPistol = Gun(player, "PistolW", WeaponType.Gun, 100, 20, 12, 3);
 		wc.wPistol.bulletsInMag = 12;
 		wc.weapons = new[]
@@ -251,7 +251,12 @@ public static class Scene
 		respawn.respawnTimerBase = 5;
 		respawn.randomModifier = 1;
 		ItemType[] saved = { ItemType.HealthPack, ItemType.Matches, ItemType.Sunglasses, ItemType.Pistol, ItemType.Rifle };
-		GameObject[] res = saved.Select(t => Prefab(Loot(t, null, 0))).ToArray();
+		GameObject[] res = saved.Select(t =>
+		{
+			GameObject g = Prefab(Obj(t.ToString(), null, 0, 0, 0));
+			g.AddComponent<LootItem>().type = t;
+			return g;
+		}).ToArray();
 		gc.WEAPON1 = gc.inventoryGUI[(int)saved[0]].gameObject;
 		gc.WEAPON2 = gc.inventoryGUI[(int)saved[1]].gameObject;
 		gc.WEAPON3 = gc.inventoryGUI[(int)saved[2]].gameObject;

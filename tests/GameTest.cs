@@ -18,7 +18,6 @@ public abstract class GameTest
 
 	protected static void Restart()
 	{
-		SpawnAnimalBot.Bots.Clear();
 		Scene.Build();
 	}
 

@@ -198,16 +198,22 @@ public class JobTests : GameTest
 		Assert.Equal(new Vector3(7, 1, 8), Find("FPSController").transform.position);
 		Assert.True(Active("PistolIcon") && !Active("TutorialStoryLoading"));
 		Assert.Equal(8, Weapons.wPistol.bulletsMag);
+		Run("move FPSController 0 1 0", "wait 0.1");
+		Assert.False(Active("LootButton"));
 	}
 
 	[Fact]
 	public void ReplaySavesAndReloadsTheGame()
 	{
 		Take("Pistol");
+		Run("wait 30");
+		Assert.Equal(7, SpawnAnimalBot.Bots.Count);
 		Run("call GameController Replay");
 		Assert.Equal(2, PlayerPrefs.GetInt("w7"));
 		Assert.True(PlayerPrefs.HasKey("money"));
 		Assert.True(Active("Pistol"));
+		Run("wait 10");
+		Assert.NotEmpty(Find("SpawnPoint").GetComponent<SpawnAnimalBot>().bots);
 	}
 
 	[Fact]
@@ -217,11 +223,15 @@ public class JobTests : GameTest
 		var box = (BoxCollider)Weapons.meleeTrigger;
 		Assert.Equal(new Vector3(1, 1, 2.5f), box.size);
 		Assert.Equal(0.75f, box.center.z);
+		Run("call FPSController SwitchWeaponGUI");
+		Assert.True(Active("WeaponsPanel") && !Active("FireButton"));
+		Assert.Equal(0f, Time.timeScale);
 		Run("call FPSController ChangeWeaponTo 8");
 		Assert.Equal("12 / 3", TextOf("AmmoText"));
-		Weapons.weaponsPanel.SetActive(true);
-		Run("call GameController SetPause true", "call FPSController CloseInventory");
 		Assert.False(Active("WeaponsPanel"));
+		Assert.Equal(1f, Time.timeScale);
+		Run("call FPSController SwitchWeaponGUI", "call FPSController SwitchWeaponGUI");
+		Assert.False(Active("WeaponsPanel") || Active("WeaponHideButton"));
 		Assert.Equal(1f, Time.timeScale);
 		Run("call FPSController SwitchMeleeTrigger true", "call FPSController ChangeWeaponToZERO");
 		Assert.True(box.enabled);
@@ -264,10 +274,11 @@ public class JobTests : GameTest
 	[Fact]
 	public void MeleeCostsEnergyAndHurtsAnimalsAndTrees()
 	{
-		Run("move Animal 0 1 2", "call FPSController ChangeWeaponTo 1", "call FPSController Fire", "wait 0.1");
+		Run("move Animal 0 1 2", "call FPSController ChangeWeaponTo 1", "call FPSController Fire", "wait 0.5");
 		Assert.Equal(90f, Data.energyCurrent);
 		Assert.Equal(95, Animal.healthCurrent);
-		Run("move FPSController 20 1 18", "look FPSController 20 1 20", "move Animal 0 1 40", "call FPSController ChangeWeaponTo 5");
+		Run("move FPSController 20 1 18", "look FPSController 20 1 20", "move Animal 0 1 40", "call FPSController Fire", "wait 2");
+		Run("call FPSController ChangeWeaponTo 5", "move FPSController 17.5 1 20", "look FPSController 20 1 20");
 		for (int i = 0; i < 3; i++)
 		{
 			Run("call FPSController Fire", "wait 1");
@@ -289,13 +300,15 @@ public class JobTests : GameTest
 	[Fact]
 	public void FishingCatchesAFishUnlessThePlayerMoves()
 	{
+		Find("Animal").SetActive(false);
+		Find("SpawnPoint").SetActive(false);
 		Run("move FPSController 60 1 47", "call FPSController ChangeWeaponTo 3", "call FPSController Fire", "wait 1.1");
 		Assert.True(Weapons.weapons[3].fishTimer > 19f);
 		Run("wait 20");
 		Assert.Equal(1, Count(ItemType.Fish));
 		Run("call FPSController Fire", "wait 1.1", "move FPSController 60 1 46", "wait 0.1");
 		Assert.False(Weapons.weapons[3].bowIsPulled);
-		Run("wait 20");
+		Run("move FPSController 0 1 0", "call FPSController Fire", "wait 22");
 		Assert.Equal(1, Count(ItemType.Fish));
 	}
 

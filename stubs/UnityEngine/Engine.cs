@@ -39,7 +39,7 @@ namespace UnityEngine
 			public int frame;
 		}
 
-		// Ends the scene: every object is destroyed, the loop and the clock start again.
+		// Ends the scene: every object is destroyed (OnDestroy sent), the loop and the clock start again.
 		public static void Clear()
 		{
 			foreach (GameObject g in objects.ToList())
@@ -142,16 +142,28 @@ namespace UnityEngine
 				foreach (GameObject t in g.Tree().ToList())
 				{
 					t.destroyed = true;
-					t.components.ForEach(k => k.destroyed = true);
+					t.components.ForEach(Gone);
 					objects.Remove(t);
 				}
 				g.transform.SetParent(null);
 			}
 			else if (c != null)
 			{
+				Gone(c);
 				c.gameObject.components.Remove(c);
 			}
 			o.destroyed = true;
+		}
+
+		// A component is gone: a behaviour that woke hears OnDestroy first, once.
+		static void Gone(Component c)
+		{
+			var b = c as MonoBehaviour;
+			if (b != null && b.awoken && !b.destroyed)
+			{
+				Send(b, "OnDestroy");
+			}
+			c.destroyed = true;
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours()

@@ -9,25 +9,28 @@ namespace UnityEngine
 		public bool isTrigger;
 	}
 
-	// An axis-aligned box around the transformed center.
+	// The axis-aligned box around the turned box, at the transformed center.
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		internal Vector3 Min
+		// Each turned axis of size adds its absolute extent to the box around it.
+		internal void Bounds(out Vector3 min, out Vector3 max)
 		{
-			get { return transform.position + transform.rotation * center - size / 2; }
-		}
-
-		internal Vector3 Max
-		{
-			get { return Min + size; }
+			Quaternion q = transform.rotation;
+			Vector3 c = transform.position + q * center;
+			Vector3 x = q * new Vector3(size.x / 2, 0, 0), y = q * new Vector3(0, size.y / 2, 0), z = q * new Vector3(0, 0, size.z / 2);
+			var e = new Vector3(Math.Abs(x.x) + Math.Abs(y.x) + Math.Abs(z.x), Math.Abs(x.y) + Math.Abs(y.y) + Math.Abs(z.y), Math.Abs(x.z) + Math.Abs(y.z) + Math.Abs(z.z));
+			min = c - e;
+			max = c + e;
 		}
 
 		internal bool Overlaps(BoxCollider o)
 		{
-			Vector3 a = Min, b = Max, c = o.Min, d = o.Max;
+			Vector3 a, b, c, d;
+			Bounds(out a, out b);
+			o.Bounds(out c, out d);
 			return a.x < d.x && c.x < b.x && a.y < d.y && c.y < b.y && a.z < d.z && c.z < b.z;
 		}
 
@@ -36,7 +39,9 @@ namespace UnityEngine
 		{
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
-			float[] lo = { Min.x, Min.y, Min.z }, hi = { Max.x, Max.y, Max.z };
+			Vector3 min, max;
+			Bounds(out min, out max);
+			float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
 			for (int i = 0; i < 3; i++)
 			{
 				if (Math.Abs(d[i]) < 1e-9f)

@@ -43,13 +43,12 @@ public class AnimalBotController : BotController
 		}
 	}
 
-	protected override void Death()
+	void OnDestroy()
 	{
 		if(parentSpawnPoint != null)
 		{
 			parentSpawnPoint.bots.Remove(gameObject);
 		}
 		SpawnAnimalBot.Bots.Remove(gameObject);
-		base.Death();
 	}
 }

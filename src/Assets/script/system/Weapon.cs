@@ -266,6 +266,7 @@ public class Weapon : MonoBehaviour
 					Debug.Log("4");
 				}
 				bowPullTimer = bowPullTime;
+				fishTimer = 0;
 
 				fishing.tipCollider.enabled = true;
 			}
@@ -375,6 +376,7 @@ public class Weapon : MonoBehaviour
 					{
 						wp.isAttacking = false;
 						swingDone = true;
+						wp.SwitchMeleeTrigger(false);
 					}
 				}
 

@@ -171,5 +171,20 @@ public class WeaponController : MonoBehaviour
 
 	public void SwitchWeaponGUI()
 	{
+		if(weaponsPanel.activeSelf)
+		{
+			CloseInventory();
+		}
+		else
+		{
+			btnPause.SetActive(false);
+			btnWeapon.SetActive(false);
+			btnFire.SetActive(false);
+			btnJump.SetActive(false);
+			
+			gameController.SetPause(true);
+			weaponsPanel.SetActive(true);
+			btnWeaponHide.SetActive(true);
+		}
 	}
 }
