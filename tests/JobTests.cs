@@ -76,8 +76,13 @@ public class JobTests : GameTest
 		Run("call PLC PlayerDamage -50", "call GameController Eat 4");
 		Assert.Equal(70f, Data.healthCurrent);
 		Assert.Equal("0", TextOf("HealthPackIcon/Count"));
-		Run("call GameController Eat 4");
+		Game.Eat(4);
 		Assert.Equal(70f, Data.healthCurrent);
+		// Eaten up, then picked up again: one place in the inventory.
+		Take("RawMeat", "Fish");
+		Run("call GameController Eat 8", "wait 7");
+		Take("RawMeat");
+		Assert.Single(Game.itemsList, i => i.type == ItemType.RawMeat);
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ public class RuleTests : GameTest
 		Assert.Equal(new Vector2(-300, -200), Slot(ItemType.Fists));
 		Assert.Equal(new Vector2(-180, -200), Slot(ItemType.Pistol));
 		Assert.Equal(new Vector2(-300, -260), Slot(ItemType.Matches));
-		Run("call GameController Eat 4", "call GameController UpdateInventory");
+		Run("call GameController Eat 4");
 		Assert.False(Active("HealthPackIcon"));
 		Assert.Equal(new Vector2(60, -200), Slot(ItemType.Matches));
 	}

@@ -602,7 +602,7 @@ public class GameController : MonoBehaviour
 
     public bool ConsumeItem(LootItem item)
     {
-        if (playerData.counterGathered[(int)item.type] > 0)
+        if ((object)item != null && playerData.counterGathered[(int)item.type] > 0)
         {
             playerData.counterGathered[(int)item.type]--;
             UpdateInventoryCount(item);
@@ -618,6 +618,7 @@ public class GameController : MonoBehaviour
         if (ConsumeItem(aLootItem))
         {
             playerData.ChangeStats(aLootItem.healingAmount, aLootItem.energyAmount, aLootItem.fulnessAmount, aLootItem.oxygenAmount, aLootItem.waterAmount);
+            UpdateInventory();
             if (sound != null && eatSound != null)
             {
                 sound.clip = eatSound;
