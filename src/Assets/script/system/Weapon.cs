@@ -45,17 +45,17 @@ public class Weapon : MonoBehaviour
 	public PlayerController playerController;
 	private int flareTime;
 	public float OFFSET;
-	private float _ft_max = 0.1f;
+	private float fireBallTime = 0.1f;
 
 	public bool recharging;
 	public bool isMiniGun;
 	public Transform MiniGun_gun;
 	public float MiniGun_speed;
-	private float _minigunA;
+	private float miniGunSpin;
 
 	public bool fireBall;
 	public GameObject fireP;
-	private float _ft_s;
+	private float fireBallTimer;
 
 
 	public Animator animator;
@@ -126,7 +126,7 @@ public class Weapon : MonoBehaviour
 
 			if(fireBall)
 			{
-				_ft_s = _ft_max;
+				fireBallTimer = fireBallTime;
 				fireP.transform.Rotate(0,0,Random.Range(0,180));
 				fireP.SetActive(true);
 			}
@@ -344,18 +344,18 @@ public class Weapon : MonoBehaviour
 			{
 				if(isMiniGun)
 				{
-					_minigunA *= 0.985f;
-					if(_minigunA > MiniGun_speed)
-						_minigunA = MiniGun_speed;
-					MiniGun_gun.Rotate(0, _minigunA, 0);
+					miniGunSpin *= 0.985f;
+					if(miniGunSpin > MiniGun_speed)
+						miniGunSpin = MiniGun_speed;
+					MiniGun_gun.Rotate(0, miniGunSpin, 0);
 				}
 
 				if(fireBall)
 				{
-					if(_ft_s>0)
+					if(fireBallTimer>0)
 					{
-						_ft_s -= Time.deltaTime;
-						if(_ft_s <= 0)
+						fireBallTimer -= Time.deltaTime;
+						if(fireBallTimer <= 0)
 						{
 							fireP.SetActive(false);
 						}
@@ -442,7 +442,7 @@ public class Weapon : MonoBehaviour
 		{
 			if(isMiniGun)
 			{
-				_minigunA += 1.75f;
+				miniGunSpin += 1.75f;
 			}
 
 			float ox = Random.Range(-0.25f, 0.25f)*OFFSET;
