@@ -166,35 +166,35 @@ public class GameController : MonoBehaviour
             if (PlayerPrefs.GetInt("WEAPON1") > 0)
             {                
 
-                GameObject gobj = Instantiate(resWEAPON1, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-                LootItem lootr = gobj.GetComponent<LootItem>();
-                LootTheItem(lootr);
+                GameObject gobj = Instantiate(resWEAPON1, Vector3.zero, Quaternion.identity) as GameObject;
+                LootItem loot = gobj.GetComponent<LootItem>();
+                LootTheItem(loot);
             }
             if (PlayerPrefs.GetInt("WEAPON2") > 0)
             {
-                GameObject gobj = Instantiate(resWEAPON2, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-                LootItem lootr = gobj.GetComponent<LootItem>();
-                LootTheItem(lootr);
+                GameObject gobj = Instantiate(resWEAPON2, Vector3.zero, Quaternion.identity) as GameObject;
+                LootItem loot = gobj.GetComponent<LootItem>();
+                LootTheItem(loot);
             }
             if (PlayerPrefs.GetInt("WEAPON3") > 0)
             {
-                GameObject gobj = Instantiate(resWEAPON3, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-                LootItem lootr = gobj.GetComponent<LootItem>();
-                LootTheItem(lootr);
+                GameObject gobj = Instantiate(resWEAPON3, Vector3.zero, Quaternion.identity) as GameObject;
+                LootItem loot = gobj.GetComponent<LootItem>();
+                LootTheItem(loot);
             }
             if (PlayerPrefs.GetInt("WEAPON4") > 0)
             {
-                GameObject gobj = Instantiate(resWEAPON4, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-                LootItem lootr = gobj.GetComponent<LootItem>();
-                LootTheItem(lootr);
+                GameObject gobj = Instantiate(resWEAPON4, Vector3.zero, Quaternion.identity) as GameObject;
+                LootItem loot = gobj.GetComponent<LootItem>();
+                LootTheItem(loot);
                 GameObject.Find("PistolW").GetComponent<Weapon>().bulletsMag = PlayerPrefs.GetInt("WEAPON4")-1;
                 GameObject.Find("PistolW").GetComponent<Weapon>().bulletsInMag = GameObject.Find("PistolW").GetComponent<Weapon>().bulletsMagSize;
             }
             if (PlayerPrefs.GetInt("WEAPON5") > 0)
             {
-                GameObject gobj = Instantiate(resWEAPON5, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-                LootItem lootr = gobj.GetComponent<LootItem>();
-                LootTheItem(lootr);
+                GameObject gobj = Instantiate(resWEAPON5, Vector3.zero, Quaternion.identity) as GameObject;
+                LootItem loot = gobj.GetComponent<LootItem>();
+                LootTheItem(loot);
                 GameObject.Find("SVDW").GetComponent<Weapon>().bulletsMag = PlayerPrefs.GetInt("WEAPON5") - 1;
                 GameObject.Find("SVDW").GetComponent<Weapon>().bulletsInMag = GameObject.Find("SVDW").GetComponent<Weapon>().bulletsMagSize;
             }
@@ -314,7 +314,7 @@ public class GameController : MonoBehaviour
                     RaycastHit hit;
                     if (Physics.Raycast(playerController.transform.position, Vector3.down, out hit))
                     {
-                        GameObject it = (GameObject)Instantiate(fireplacePrefab, hit.point + playerController.transform.forward, Quaternion.identity);
+                        Instantiate(fireplacePrefab, hit.point + playerController.transform.forward, Quaternion.identity);
                         ConsumeItem((int)ItemType.Wood);
                         ConsumeItem((int)ItemType.Stone);
 
@@ -353,10 +353,8 @@ public class GameController : MonoBehaviour
                         aGameObjectInfo.SetActive(true);
                         sunglassesUsed = true;
                     }
-                    bool check = portal.activeInHierarchy;
-                    portal.SetActive(!check);
-                    check = glasses.activeInHierarchy;
-                    glasses.SetActive(!check);
+                    portal.SetActive(!portal.activeInHierarchy);
+                    glasses.SetActive(!glasses.activeInHierarchy);
                 }
                 break;
             case ItemType.TownSign:
@@ -408,8 +406,7 @@ public class GameController : MonoBehaviour
                     }
                     else
                     {
-                        bool check = glasses.activeInHierarchy;
-                        glasses.SetActive(!check);
+                        glasses.SetActive(!glasses.activeInHierarchy);
                     }
                 }
                 break;
@@ -700,9 +697,7 @@ public class GameController : MonoBehaviour
     void StartShop()
     {
         GAME.SetActive(true);
-        GameObject shop = GameObject.Find("Shop");
-        Shop sho = shop.GetComponent<Shop>();
-        sho.Open();
+        GameObject.Find("Shop").GetComponent<Shop>().Open();
         SHOP.SetActive(true);
         SetPause(true);
     }
@@ -933,20 +928,16 @@ public class GameController : MonoBehaviour
             }
         }
 
-        fireturrel[] ft = GameObject.FindObjectsOfType<fireturrel>();
-        foreach (fireturrel aFireTurrel in ft)
+        foreach (fireturrel aFireTurrel in FindObjectsOfType<fireturrel>())
             aFireTurrel.isActive = on;
 
-        rotateTurrel[] rt = GameObject.FindObjectsOfType<rotateTurrel>();
-        foreach (rotateTurrel aRotateTurrel in rt)
+        foreach (rotateTurrel aRotateTurrel in FindObjectsOfType<rotateTurrel>())
             aRotateTurrel.isActive = on;
 
-        helicfire[] hf = GameObject.FindObjectsOfType<helicfire>();
-        foreach (helicfire aHelicFire in hf)
+        foreach (helicfire aHelicFire in FindObjectsOfType<helicfire>())
             aHelicFire.isActive = on;
 
-        helicmove[] hm = GameObject.FindObjectsOfType<helicmove>();
-        foreach (helicmove aHelicMove in hm)
+        foreach (helicmove aHelicMove in FindObjectsOfType<helicmove>())
             aHelicMove.isActive = on;
     }
     public bool CanMakeBot()
