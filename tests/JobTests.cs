@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of JOBS.md, driven by the example's typed lines.
+// One test a job, driven by the example's typed lines.
 public class JobTests : GameTest
 {
 	[Fact]

@@ -102,7 +102,7 @@ public class SpawnAnimalBot : MonoBehaviour {
                     };
                     if (md > 8f)
                     {
-                        g = Instantiate(Resources.Load("Bots/" + fishPrefabName), transform.position + new Vector3(0, Random.Range(-1.1f, 1.1f) , 0), Quaternion.Euler(new Vector3(0, (int)Random.Range(0, 359), 0))) as GameObject;
+                        g = Instantiate(Resources.Load("Bots/" + fishPrefabName), transform.position + new Vector3(0, Random.Range(-1.1f, 1.1f) , 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0))) as GameObject;
                         g.transform.SetParent(transform);
                         g.name = fishPrefabName;
 
@@ -143,7 +143,7 @@ public class SpawnAnimalBot : MonoBehaviour {
                     };
                     if (md > 8f)
                     {
-                        g = Instantiate(Resources.Load("Bots/" + prefabName), transform.position + new Vector3(0, Random.Range(-1.1f, 1.1f), 0), Quaternion.Euler(new Vector3(0, (int)Random.Range(0, 359), 0))) as GameObject;
+                        g = Instantiate(Resources.Load("Bots/" + prefabName), transform.position + new Vector3(0, Random.Range(-1.1f, 1.1f), 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0))) as GameObject;
                         g.transform.SetParent(transform);
                         g.name = prefabName;
 

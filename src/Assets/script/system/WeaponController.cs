@@ -87,9 +87,9 @@ public class WeaponController : MonoBehaviour
 	public GameObject goWeapon;
 	public UnityEngine.UI.Text textWeapon;
 
-	public void ArtTo(Vector3 _v)
+	public void ArtTo(Vector3 point)
 	{
-		arm.LookAt(_v);
+		arm.LookAt(point);
 		float x = arm.rotation.eulerAngles.x;
 		float y = arm.rotation.eulerAngles.y;
 		arm.rotation = Quaternion.Euler(new Vector3(x, y, 0));
